@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace BravaRix
+{
+    public partial class App : Application
+    {
+    }
+}
