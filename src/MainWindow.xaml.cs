@@ -49,6 +49,7 @@ namespace BravaRix
         private List<UserFileInfo> fileList = new List<UserFileInfo>();
         private List<UserTask> taskList = new List<UserTask>();
         private List<UserTask> busyList = new List<UserTask>();
+        private object listLock = new object();
 
         public MainWindow()
         {
@@ -178,47 +179,55 @@ namespace BravaRix
                     || r_code == 201)
             {
 
-                JObject jsonObj = (JObject)JsonConvert.DeserializeObject(r_body);
-                if (int.Parse(jsonObj["ret"].ToString()) == 0)
+                try
                 {
-                    string app_version = jsonObj["data"]["app_version"].ToString();
-                    string download_url = jsonObj["data"]["download_url"].ToString();
-                    int forceupgrade = int.Parse(jsonObj["data"]["force_upgrade"].ToString());
-
-
-                    string[] a = app_version.Split('.');
-                    int app_big_a = int.Parse(a[0]);
-                    int app_big_b = int.Parse(a[1]);
-                    int app_big_c = int.Parse(a[2]);
-
-                    string[] b = APP_VERSION.Split('.');
-                    int self_big_a = int.Parse(b[0]);
-                    int self_big_b = int.Parse(b[1]);
-                    int self_big_c = int.Parse(b[2]);
-
-                    if (app_big_a > self_big_a)
+                    JObject jsonObj = (JObject)JsonConvert.DeserializeObject(r_body);
+                    if (int.Parse(jsonObj["ret"].ToString()) == 0)
                     {
-                        UpgradeMessageBox(forceupgrade, download_url);
-                    }
-                    else if (app_big_a == self_big_a)
-                    {
-                        if (app_big_b > self_big_b)
+                        string app_version = jsonObj["data"]["app_version"].ToString();
+                        string download_url = jsonObj["data"]["download_url"].ToString();
+                        int forceupgrade = int.Parse(jsonObj["data"]["force_upgrade"].ToString());
+
+
+                        string[] a = app_version.Split('.');
+                        int app_big_a = int.Parse(a[0]);
+                        int app_big_b = int.Parse(a[1]);
+                        int app_big_c = int.Parse(a[2]);
+
+                        string[] b = APP_VERSION.Split('.');
+                        int self_big_a = int.Parse(b[0]);
+                        int self_big_b = int.Parse(b[1]);
+                        int self_big_c = int.Parse(b[2]);
+
+                        if (app_big_a > self_big_a)
                         {
                             UpgradeMessageBox(forceupgrade, download_url);
                         }
-                        else if (app_big_b == self_big_b)
+                        else if (app_big_a == self_big_a)
                         {
-                            if (app_big_c > self_big_c)
+                            if (app_big_b > self_big_b)
                             {
                                 UpgradeMessageBox(forceupgrade, download_url);
                             }
+                            else if (app_big_b == self_big_b)
+                            {
+                                if (app_big_c > self_big_c)
+                                {
+                                    UpgradeMessageBox(forceupgrade, download_url);
+                                }
+                            }
                         }
+
+
                     }
-
-
+                    else
+                    {
+                        return;
+                    }
                 }
-                else
+                catch (Exception ex)
                 {
+                    System.Console.WriteLine(ex.Message);
                     return;
                 }
 
@@ -270,22 +279,25 @@ namespace BravaRix
                     continue;
                 }
 
-                UserTask task = this.taskList.First();
-
-                for (int i = 0; i < taskList.Count; i++)
+                lock (this.listLock)
                 {
-                    if (task.taskID == taskList[i].taskID)
-                    {
-                        taskList.RemoveAt(i);
-                        System.Console.WriteLine("taskList size: " + taskList.Count.ToString());
-                        break;
-                    }
-                }
+                    UserTask task = this.taskList.First();
+                    this.busyList.Add(task);
 
-                UserFileInfo info = this.fileList[task.taskID];
-                string outputDir = ConfigTools.GetInstance().GetValue("Config.outputDir");
-                PdfConvertFile convert = new PdfConvertFile(this, info,outputDir, docFormat);
-                this.busyList.Add(task);
+                    for (int i = 0; i < taskList.Count; i++)
+                    {
+                        if (task.taskID == taskList[i].taskID)
+                        {
+                            taskList.RemoveAt(i);
+                            System.Console.WriteLine("taskList size: " + taskList.Count.ToString());
+                            break;
+                        }
+                    }
+
+                    UserFileInfo info = this.fileList[task.taskID];
+                    string outputDir = ConfigTools.GetInstance().GetValue("Config.outputDir");
+                    PdfConvertFile convert = new PdfConvertFile(this, info,outputDir, docFormat);
+                }
             }
 
         }
@@ -396,9 +408,12 @@ namespace BravaRix
                 Image img_failed = FindChildByName<Image>(container, "ConvertStatusFailed");
 
 
-                img_success.Visibility = Visibility.Hidden;
-                img_failed.Visibility = Visibility.Hidden;
-                img.Visibility = Visibility.Visible;
+                if (container != null)
+                {
+                    img_success.Visibility = Visibility.Hidden;
+                    img_failed.Visibility = Visibility.Hidden;
+                    img.Visibility = Visibility.Visible;
+                }
             }
         }
 
@@ -425,16 +440,22 @@ namespace BravaRix
                 Image img_failed = FindChildByName<Image>(container, "ConvertStatusFailed");
 
 
-                img.Visibility = Visibility.Hidden;
-                img_failed.Visibility = Visibility.Hidden;
-                img_success.Visibility = Visibility.Visible;
-
-                for (int i = 0; i < this.busyList.Count; i++)
+                if (container != null)
                 {
-                    if (taskID == this.busyList[i].taskID)
+                    img.Visibility = Visibility.Hidden;
+                    img_failed.Visibility = Visibility.Hidden;
+                    img_success.Visibility = Visibility.Visible;
+                }
+
+                lock (this.listLock)
+                {
+                    for (int i = 0; i < this.busyList.Count; i++)
                     {
-                        this.busyList.RemoveAt(i);
-                        break;
+                        if (taskID == this.busyList[i].taskID)
+                        {
+                            this.busyList.RemoveAt(i);
+                            break;
+                        }
                     }
                 }
                 System.Console.WriteLine("busyList size: " + this.busyList.Count.ToString());
@@ -473,16 +494,22 @@ namespace BravaRix
                 Image img_failed = FindChildByName<Image>(container, "ConvertStatusFailed");
 
 
-                img.Visibility = Visibility.Hidden;
-                img_success.Visibility = Visibility.Hidden;
-                img_failed.Visibility = Visibility.Visible;
-
-                for (int i = 0; i < this.busyList.Count; i++)
+                if (container != null)
                 {
-                    if (taskID == this.busyList[i].taskID)
+                    img.Visibility = Visibility.Hidden;
+                    img_success.Visibility = Visibility.Hidden;
+                    img_failed.Visibility = Visibility.Visible;
+                }
+
+                lock (this.listLock)
+                {
+                    for (int i = 0; i < this.busyList.Count; i++)
                     {
-                        this.busyList.RemoveAt(i);
-                        break;
+                        if (taskID == this.busyList[i].taskID)
+                        {
+                            this.busyList.RemoveAt(i);
+                            break;
+                        }
                     }
                 }
                 System.Console.WriteLine("busyList size: " + this.busyList.Count.ToString());
@@ -575,7 +602,10 @@ namespace BravaRix
 
                     UserFileInfo info = new UserFileInfo(this.seq, filename, filepath, filesize, pageCount, pageFirst, pageEnd);
                     this.listView.Items.Add(info);
-                    this.fileList.Add(info);
+                    lock (this.listLock)
+                    {
+                        this.fileList.Add(info);
+                    }
                     this.seq++;
 
                   
@@ -617,15 +647,18 @@ namespace BravaRix
                     }
                 }
 
-                for (int i = 0; i < this.fileList.Count; i++)
+                lock (this.listLock)
                 {
-
-                    UserFileInfo info = this.fileList[i] as UserFileInfo;
-                    if (fileInfo.seq == info.seq)
+                    for (int i = 0; i < this.fileList.Count; i++)
                     {
 
-                        this.fileList[i] = fileInfo;
-                        break;
+                        UserFileInfo info = this.fileList[i] as UserFileInfo;
+                        if (fileInfo.seq == info.seq)
+                        {
+
+                            this.fileList[i] = fileInfo;
+                            break;
+                        }
                     }
                 }
 
@@ -704,28 +737,31 @@ namespace BravaRix
             {
                 this.ConvertBtn.IsEnabled = false;
 
-                for (int i = 0; i < this.listView.Items.Count; i++)
+                lock (this.listLock)
                 {
-                    UserFileInfo info = (UserFileInfo)this.listView.Items[i];
-
-                    bool exist = false;
-                    UserTask task = new UserTask();
-                    task.taskID = info.seq;
-
-                    for (int j = 0; j < this.taskList.Count; j++)
+                    for (int i = 0; i < this.listView.Items.Count; i++)
                     {
-                        if (this.taskList[j].taskID == task.taskID)
+                        UserFileInfo info = (UserFileInfo)this.listView.Items[i];
+
+                        bool exist = false;
+                        UserTask task = new UserTask();
+                        task.taskID = info.seq;
+
+                        for (int j = 0; j < this.taskList.Count; j++)
                         {
-                            exist = true;
-                            break;
+                            if (this.taskList[j].taskID == task.taskID)
+                            {
+                                exist = true;
+                                break;
+                            }
                         }
-                    }
 
-                    if (exist == false)
-                    {
-                        this.taskList.Add(task);
-                    }
+                        if (exist == false)
+                        {
+                            this.taskList.Add(task);
+                        }
 
+                    }
                 }
                
             }
@@ -759,7 +795,10 @@ namespace BravaRix
 
                     UserFileInfo info = new UserFileInfo(this.seq, filename, filepath, filesize, pageCount,pageFirst,pageEnd);
                     this.listView.Items.Add(info);
-                    this.fileList.Add(info);
+                    lock (this.listLock)
+                    {
+                        this.fileList.Add(info);
+                    }
              
 
                     this.seq++;
