@@ -296,7 +296,7 @@ namespace BravaRix
 
                     UserFileInfo info = this.fileList[task.taskID];
                     string outputDir = ConfigTools.GetInstance().GetValue("Config.outputDir");
-                    PdfConvertFile convert = new PdfConvertFile(this, info,outputDir, docFormat);
+                    new PdfConvertFile(this, info,outputDir, docFormat);
                 }
             }
 
@@ -652,7 +652,7 @@ namespace BravaRix
                     for (int i = 0; i < this.fileList.Count; i++)
                     {
 
-                        UserFileInfo info = this.fileList[i] as UserFileInfo;
+                        UserFileInfo info = this.fileList[i];
                         if (fileInfo.seq == info.seq)
                         {
 
