@@ -189,29 +189,29 @@ namespace BravaRix
                         int forceupgrade = int.Parse(jsonObj["data"]["force_upgrade"].ToString());
 
 
-                        string[] a = app_version.Split('.');
-                        int app_big_a = int.Parse(a[0]);
-                        int app_big_b = int.Parse(a[1]);
-                        int app_big_c = int.Parse(a[2]);
+                        string[] app_parts = app_version.Split('.');
+                        int app_major = int.Parse(app_parts[0]);
+                        int app_minor = int.Parse(app_parts[1]);
+                        int app_patch = int.Parse(app_parts[2]);
 
-                        string[] b = APP_VERSION.Split('.');
-                        int self_big_a = int.Parse(b[0]);
-                        int self_big_b = int.Parse(b[1]);
-                        int self_big_c = int.Parse(b[2]);
+                        string[] self_parts = APP_VERSION.Split('.');
+                        int self_major = int.Parse(self_parts[0]);
+                        int self_minor = int.Parse(self_parts[1]);
+                        int self_patch = int.Parse(self_parts[2]);
 
-                        if (app_big_a > self_big_a)
+                        if (app_major > self_major)
                         {
                             UpgradeMessageBox(forceupgrade, download_url);
                         }
-                        else if (app_big_a == self_big_a)
+                        else if (app_major == self_major)
                         {
-                            if (app_big_b > self_big_b)
+                            if (app_minor > self_minor)
                             {
                                 UpgradeMessageBox(forceupgrade, download_url);
                             }
-                            else if (app_big_b == self_big_b)
+                            else if (app_minor == self_minor)
                             {
-                                if (app_big_c > self_big_c)
+                                if (app_patch > self_patch)
                                 {
                                     UpgradeMessageBox(forceupgrade, download_url);
                                 }
